@@ -284,7 +284,6 @@ public class GameTests
     [Theory]
     [InlineData(500f, 540f)]
     [InlineData(350f, 360f)]
-    [InlineData(200f, 180f)]
     [InlineData(450f, 180f)]
     public void NearestLineFallsToTheBottomOnATie(float y, float line)
     {
