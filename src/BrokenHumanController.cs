@@ -39,9 +39,8 @@ public class BrokenHumanController : MonoBehaviour
 
     void Start()
     {
-        // Speed can come out negative or near zero, so a left figure may stand still or walk
-        // backwards.
-        var randomSpeed = Random.Range(-15f, 15f); //Random velocity between range
+        // The random part only adds speed, so every figure walks toward the other side.
+        var randomSpeed = Random.Range(0f, 15f); //Random velocity between range
         speed += randomSpeed;
 
         if (this.side == Side.Right) //if the human is created in the right side, its speed is negative to flip it

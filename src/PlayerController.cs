@@ -157,7 +157,7 @@ public class PlayerController : MonoBehaviour
             {
                 return;
             }
-            if (isColliding)
+            if (isColliding && thisHuman == grabed)
             {
                 UnDrag();
                 thisHuman.HideDialog();

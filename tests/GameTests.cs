@@ -68,7 +68,7 @@ public class GameTests
         Program.Run(3.8f);
         Assert.Empty(Object.FindObjectsOfType<BrokenHumanController>());
 
-        Program.Run(16f);
+        Program.Run(19.9f);
         BrokenHumanController[] figures = Object.FindObjectsOfType<BrokenHumanController>();
         Assert.Contains(figures, f => f.side == Side.Left);
         Assert.Contains(figures, f => f.side == Side.Right);
@@ -80,6 +80,7 @@ public class GameTests
             Assert.Equal(left ? 0f : 180f, figure.transform.rotation.eulerAngles.y);
             Assert.StartsWith("psj", SpriteOf(figure.gameObject));
             Assert.Equal("Human", figure.tag);
+            Assert.True(left ? figure.speed > 0f : figure.speed < 0f);
         }
         BrokenHumanController walker = figures[0];
         float x = walker.transform.position.x;
