@@ -26,11 +26,6 @@ public class MusicManager : MonoBehaviour
     public int musicSelector = 1;
     int i = 0;
 
-    void Awake()
-    {
-        int x;
-        x = arrayTracks.Length;
-    }
     void Start()
     {
 
