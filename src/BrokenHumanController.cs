@@ -119,13 +119,13 @@ public class BrokenHumanController : MonoBehaviour
         if (col.gameObject.GetComponent<BrokenHumanController>() != null &&
         col.tag == "Human" && this.tag == "Human")
         {
-            BrokenHumanController thishuman = col.gameObject.GetComponent<BrokenHumanController>();
+            BrokenHumanController otherHuman = col.gameObject.GetComponent<BrokenHumanController>();
 
             // Only the left figure of a pair reacts, so a pair is scored once and not by both
             // triggers; collisions stays 1 after that.
-            if ((this.collisions == 0) && (this.side == Side.Left) && (thishuman.side == Side.Right) && (this.grabed || thishuman.grabed))
+            if ((this.collisions == 0) && (this.side == Side.Left) && (otherHuman.side == Side.Right) && (this.grabed || otherHuman.grabed))
             {
-                checkAffinity(this, thishuman);
+                checkAffinity(this, otherHuman);
                 this.collisions = 1;
             }
         }

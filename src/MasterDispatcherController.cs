@@ -131,9 +131,9 @@ public class MasterDispatcherController : MonoBehaviour
     /*
      * Randomly get the spawn point to create a human
      */
-    private GameObject getRandomSpawnPoint(List<GameObject> spawnListLeftSide)
+    private GameObject getRandomSpawnPoint(List<GameObject> spawnList)
     {
-        int random = Random.Range(0, spawnListLeftSide.Count);
-        return spawnListLeftSide[random];
+        int random = Random.Range(0, spawnList.Count);
+        return spawnList[random];
     }
 }

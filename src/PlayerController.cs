@@ -20,7 +20,7 @@ public class PlayerController : MonoBehaviour
     private Image image;
     private Rigidbody2D rigidBody;
 
-    private BrokenHumanController grabed;
+    private BrokenHumanController grabbedHuman;
     public Sprite openHandImage;
     public Sprite closedHandImage;
 
@@ -31,7 +31,7 @@ public class PlayerController : MonoBehaviour
 
     private void Awake()
     {
-        grabed = null;
+        grabbedHuman = null;
         rigidBody = GetComponent<Rigidbody2D>();
         image = GetComponent<Image>();
     }
@@ -58,7 +58,7 @@ public class PlayerController : MonoBehaviour
         rigidBody.velocity = new Vector3(moveHorizontal * speed, moveVertical * speed, 0);
 
         // Releases the figure once it has been scored, since checkAffinity turns its collider off.
-        if (grabed != null && !grabed.GetComponent<BoxCollider2D>().enabled)
+        if (grabbedHuman != null && !grabbedHuman.GetComponent<BoxCollider2D>().enabled)
         {
             UnDrag();
         }
@@ -86,8 +86,8 @@ public class PlayerController : MonoBehaviour
    */
     private void Drag()
     {
-        grabed.GetComponent<DragHandler>().Drag(this.transform.position);
-        BrokenHumanController thisHuman = grabed.GetComponent<BrokenHumanController>();
+        grabbedHuman.GetComponent<DragHandler>().Drag(this.transform.position);
+        BrokenHumanController thisHuman = grabbedHuman.GetComponent<BrokenHumanController>();
         thisHuman.grabed = true;
     }
 
@@ -96,7 +96,7 @@ public class PlayerController : MonoBehaviour
      */
     public void UnDrag()
     {
-        grabed = null;
+        grabbedHuman = null;
         isColliding = false;
         image.sprite = openHandImage;
     }
@@ -108,15 +108,15 @@ public class PlayerController : MonoBehaviour
     void FixedUpdate()
     {
         // Runs in FixedUpdate so the held figure follows the hand at the physics rate.
-        if (isColliding && grabed != null && Input.GetButton(grab))
+        if (isColliding && grabbedHuman != null && Input.GetButton(grab))
         {
             Drag();
         }
 
         // While the button is held, each physics step starts another hide coroutine.
-        if (isColliding && Input.GetButton(dialogue) && grabed != null)
+        if (isColliding && Input.GetButton(dialogue) && grabbedHuman != null)
         {
-            BrokenHumanController human = grabed.GetComponent<BrokenHumanController>();
+            BrokenHumanController human = grabbedHuman.GetComponent<BrokenHumanController>();
             human.ShowDialog();   // Muestro el cuadro de dialogo
             StartCoroutine(autHideDialogue(human));//Inicio la corrutina para ocultarlo en 1.5s
         }
@@ -142,7 +142,7 @@ public class PlayerController : MonoBehaviour
             if (!isColliding)
             {
                 isColliding = true;
-                grabed = thisHuman;
+                grabbedHuman = thisHuman;
                 image.sprite = closedHandImage;
             }
         }
@@ -157,7 +157,7 @@ public class PlayerController : MonoBehaviour
             {
                 return;
             }
-            if (isColliding && thisHuman == grabed)
+            if (isColliding && thisHuman == grabbedHuman)
             {
                 UnDrag();
                 thisHuman.HideDialog();
