@@ -22,7 +22,7 @@ public class DragHandler : MonoBehaviour {
 	public void beingDragged(){
 		humanBeingDraged = gameObject;
 		startPosition = transform.position;
-		startParent = transform.parent.gameObject.transform;
+		startParent = transform.parent;
 		canvasGroup.blocksRaycasts = false;
 	}
 	public void endDrag(){

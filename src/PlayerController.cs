@@ -87,8 +87,7 @@ public class PlayerController : MonoBehaviour
     private void Drag()
     {
         grabbedHuman.GetComponent<DragHandler>().Drag(this.transform.position);
-        BrokenHumanController thisHuman = grabbedHuman.GetComponent<BrokenHumanController>();
-        thisHuman.grabed = true;
+        grabbedHuman.grabed = true;
     }
 
     /**
@@ -116,7 +115,7 @@ public class PlayerController : MonoBehaviour
         // While the button is held, each physics step starts another hide coroutine.
         if (isColliding && Input.GetButton(dialogue) && grabbedHuman != null)
         {
-            BrokenHumanController human = grabbedHuman.GetComponent<BrokenHumanController>();
+            BrokenHumanController human = grabbedHuman;
             human.ShowDialog();   // Muestro el cuadro de dialogo
             StartCoroutine(autHideDialogue(human));//Inicio la corrutina para ocultarlo en 1.5s
         }
